@@ -37,7 +37,7 @@ public class FileDropView : NSView
 		base.DrawRect(dirtyRect);
 
 		// Draw background
-		MainWindow.DarkColor.Set();
+		MainWindow.DarkColor().Set();
 		NSBezierPath.FillRect(dirtyRect);
 
 		// Top cutoff positions
@@ -53,7 +53,7 @@ public class FileDropView : NSView
 		separator.MoveTo(new CGPoint(0, columnLineY));
 		separator.LineTo(new CGPoint(Bounds.Width, columnLineY));
 		separator.LineWidth = 2;
-		MainWindow.LightColor.Set();
+		MainWindow.LightColor().Set();
 		separator.Stroke();
 
 		// Draw text labels

@@ -30,6 +30,8 @@ namespace App.Ui
 
 		#endregion
 
+		public delegate void FilesDroppedHandler (string[]? paths);
+
 		public static NSColor DarkColor ()
 		{
 			// Calibrated white is fully opaque; 15/255 gives about 0.059.

@@ -1,0 +1,13 @@
+using System.Diagnostics;
+
+namespace App.Ui
+{
+	public static class LoggingInitializer
+	{
+		// Trace output goes to standard error.
+		public static void A ()
+		{
+			Trace.Listeners.Add (new ConsoleTraceListener (true));
+		}
+	}
+}

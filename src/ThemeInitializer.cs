@@ -1,0 +1,14 @@
+using System;
+
+namespace App.Ui
+{
+	public static class ThemeInitializer
+	{
+		// Console text takes the theme's light grey until the program ends.
+		public static void A ()
+		{
+			Console.ForegroundColor = ConsoleColor.Gray;
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => Console.ResetColor ();
+		}
+	}
+}
