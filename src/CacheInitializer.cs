@@ -5,7 +5,7 @@ namespace App.Ui
 	public static class CacheInitializer
 	{
 		// The app's cache folder, in the user's temporary folder.
-		public static void A ()
+		public static void Run ()
 		{
 			Directory.CreateDirectory (Path.Combine (Path.GetTempPath (), "Subtitles"));
 		}

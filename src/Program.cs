@@ -13,10 +13,10 @@ namespace App.Ui
 		{
 			// The four initializers run before NSApplication.Init, so AppKit is not yet set up
 			// while they run.
-			ProfileInitializer.A ();
-			LoggingInitializer.A ();
-			CacheInitializer.A ();
-			ThemeInitializer.A ();
+			ProfileInitializer.Run ();
+			LoggingInitializer.Run ();
+			CacheInitializer.Run ();
+			ThemeInitializer.Run ();
 			NSApplication.Init ();
 			NSApplication.Main (args);
 		}
