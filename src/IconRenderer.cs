@@ -6,51 +6,51 @@ namespace App.Ui
 	{
 		public static AppKit.NSImage CreatePencilIcon(AppKit.NSColor color)
 		{
-			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize((nfloat)22, (nfloat)22));
+			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize(22, 22));
 			image.LockFocus();
 			CoreGraphics.CGContext context = AppKit.NSGraphicsContext.CurrentContext.GraphicsPort;
-			context.TranslateCTM((nfloat)0, (nfloat)22);
-			context.ScaleCTM((nfloat)1, (nfloat)(-1));
+			context.TranslateCTM(0, 22);
+			context.ScaleCTM(1, -1);
 			DrawPencil(color);
 			image.UnlockFocus();
 			return image;
 		}
 		public static AppKit.NSImage CreateAlertIcon(AppKit.NSColor color)
 		{
-			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize((nfloat)22, (nfloat)22));
+			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize(22, 22));
 			image.LockFocus();
 			CoreGraphics.CGContext context = AppKit.NSGraphicsContext.CurrentContext.GraphicsPort;
-			context.TranslateCTM((nfloat)0, (nfloat)22);
-			context.ScaleCTM((nfloat)1, (nfloat)(-1));
+			context.TranslateCTM(0, 22);
+			context.ScaleCTM(1, -1);
 			DrawAlert(color);
 			image.UnlockFocus();
 			return image;
 		}
 		public static AppKit.NSImage CreatePlayBadgeIcon(AppKit.NSColor backgroundColor, AppKit.NSColor foregroundColor)
 		{
-			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize((nfloat)14, (nfloat)14));
+			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize(14, 14));
 			image.LockFocus();
 			CoreGraphics.CGContext context = AppKit.NSGraphicsContext.CurrentContext.GraphicsPort;
-			context.TranslateCTM((nfloat)0, (nfloat)14);
-			context.ScaleCTM((nfloat)1, (nfloat)(-1));
+			context.TranslateCTM(0, 14);
+			context.ScaleCTM(1, -1);
 			DrawPlayBadge(backgroundColor, foregroundColor);
 			image.UnlockFocus();
 			return image;
 		}
 		public static AppKit.NSImage CreateBrandIcon(AppKit.NSColor color)
 		{
-			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize((nfloat)14, (nfloat)14));
+			AppKit.NSImage image = new AppKit.NSImage(new CoreGraphics.CGSize(14, 14));
 			image.LockFocus();
 			CoreGraphics.CGContext context = AppKit.NSGraphicsContext.CurrentContext.GraphicsPort;
-			context.TranslateCTM((nfloat)0, (nfloat)14);
-			context.ScaleCTM((nfloat)1, (nfloat)(-1));
+			context.TranslateCTM(0, 14);
+			context.ScaleCTM(1, -1);
 			DrawBrand(color);
 			image.UnlockFocus();
 			return image;
 		}
 		private static CoreGraphics.CGPoint Pt(float x, float y)
 		{
-			return new CoreGraphics.CGPoint((nfloat)x, (nfloat)y);
+			return new CoreGraphics.CGPoint(x, y);
 		}
 		public static void DrawPencil(AppKit.NSColor color)
 		{
@@ -82,7 +82,7 @@ namespace App.Ui
 			path.CurveTo(Pt(11f, 20f), Pt(20f, 15.97f), Pt(15.97f, 20f));
 			path.LineTo(Pt(11f, 20f));
 			path.ClosePath();
-			path.MiterLimit = (nfloat)4;
+			path.MiterLimit = 4;
 			path.WindingRule = AppKit.NSWindingRule.EvenOdd;
 			color.SetFill();
 			path.Fill();
@@ -118,14 +118,14 @@ namespace App.Ui
 			path.CurveTo(Pt(11f, 20f), Pt(20f, 15.97f), Pt(15.97f, 20f));
 			path.LineTo(Pt(11f, 20f));
 			path.ClosePath();
-			path.MiterLimit = (nfloat)4f;
+			path.MiterLimit = 4f;
 			path.WindingRule = AppKit.NSWindingRule.EvenOdd;
 			color.SetFill();
 			path.Fill();
 		}
 		public static void DrawPlayBadge(AppKit.NSColor backgroundColor, AppKit.NSColor foregroundColor)
 		{
-			AppKit.NSBezierPath circle = AppKit.NSBezierPath.FromOvalInRect(new CoreGraphics.CGRect((nfloat)0, (nfloat)0, (nfloat)14, (nfloat)14));
+			AppKit.NSBezierPath circle = AppKit.NSBezierPath.FromOvalInRect(new CoreGraphics.CGRect(0, 0, 14, 14));
 			backgroundColor.SetFill();
 			circle.Fill();
 			AppKit.NSBezierPath triangle = new AppKit.NSBezierPath();
@@ -140,9 +140,9 @@ namespace App.Ui
 		{
 			CoreGraphics.CGContext context = AppKit.NSGraphicsContext.CurrentContext.GraphicsPort;
 			context.SaveState();
-			context.TranslateCTM((nfloat)2.32f, (nfloat)0.2f);
-			context.ScaleCTM((nfloat)0.78f, (nfloat)0.78f);
-			context.ScaleCTM((nfloat)0.1f, (nfloat)0.1f);
+			context.TranslateCTM(2.32f, 0.2f);
+			context.ScaleCTM(0.78f, 0.78f);
+			context.ScaleCTM(0.1f, 0.1f);
 			AppKit.NSBezierPath path = new AppKit.NSBezierPath();
 			path.MoveTo(Pt(114.99f, 29.7f));
 			path.CurveTo(Pt(80.95f, 2.6f), Pt(107.43f, 13.34f), Pt(92.45f, 4.97f));
@@ -198,8 +198,8 @@ namespace App.Ui
 			path.CurveTo(Pt(102.94f, 107.68f), Pt(97.45f, 121.03f), Pt(98.94f, 115f));
 			path.CurveTo(Pt(114.99f, 29.7f), Pt(120.24f, 76.08f), Pt(124.3f, 49.84f));
 			path.ClosePath();
-			path.MiterLimit = (nfloat)4f;
-			path.LineWidth = (nfloat)7f;
+			path.MiterLimit = 4f;
+			path.LineWidth = 7f;
 			color.Set();
 			path.Fill();
 			path.Stroke();
@@ -211,15 +211,15 @@ namespace App.Ui
 		}
 		public static AppKit.NSColor DarkGrayColor()
 		{
-			return AppKit.NSColor.FromDeviceWhite((nfloat)0, (nfloat)0.25f);
+			return AppKit.NSColor.FromDeviceWhite(0, 0.25f);
 		}
 		public static AppKit.NSColor LightGrayColor()
 		{
-			return AppKit.NSColor.FromCalibratedWhite((nfloat)0.7019608f, (nfloat)1);
+			return AppKit.NSColor.FromCalibratedWhite(0.7019608f, 1);
 		}
 		public static AppKit.NSColor GrayColor()
 		{
-			return AppKit.NSColor.FromDeviceWhite((nfloat)0, (nfloat)0.5f);
+			return AppKit.NSColor.FromDeviceWhite(0, 0.5f);
 		}
 	}
 }
