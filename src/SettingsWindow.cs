@@ -1,7 +1,10 @@
+using Foundation;
+using AppKit;
+
 namespace App.Ui
 {
-	[Foundation.RegisterAttribute("SettingsWindow")]
-	public class SettingsWindow : AppKit.NSWindow
+	[Register("SettingsWindow")]
+	public class SettingsWindow : NSWindow
 	{
 		/// <summary>
 		/// Needed by the runtime to wrap an existing native window.
@@ -12,8 +15,8 @@ namespace App.Ui
 		/// <summary>
 		/// Lets the window load from a nib or storyboard.
 		/// </summary>
-		[Foundation.ExportAttribute("initWithCoder:")]
-		public SettingsWindow(Foundation.NSCoder coder) : base(coder)
+		[Export("initWithCoder:")]
+		public SettingsWindow(NSCoder coder) : base(coder)
 		{
 		}
 	}
